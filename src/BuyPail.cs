@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class BuyPail : MonoBehaviour {
+	public string productId;
+	void OnMouseDown_Anim()
+	{
+		
+	}
+}

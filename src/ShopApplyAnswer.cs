@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class ShopApplyAnswer : MonoBehaviour 
+{	
+	public bool isYes;
+	
+	private void OnMouseDown_Anim()
+	{
+		if(isYes)
+		{
+			ShopApply.insatnce.Hide(true); 	
+			AudioPlayer.PlayAudio("upgraded", Vector3.zero, 1.0f);
+		}
+		else
+		{
+			ShopApply.insatnce.Hide(false); 		
+		}
+	}
+}
