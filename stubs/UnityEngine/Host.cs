@@ -27,6 +27,12 @@ namespace UnityEngine
 
 		public static RuntimePlatform platform { get { return Application._platform; } set { Application._platform = value; } }
 
+		public static void SetScreen(int width, int height)
+		{
+			Screen._width = width;
+			Screen._height = height;
+		}
+
 		public static void Scene(int index, string name, Action build) { scenes[index] = new KeyValuePair<string, Action>(name, build); }
 
 		public static void Prefab(string path, Func<GameObject> build)
@@ -58,6 +64,7 @@ namespace UnityEngine
 			pressPending = releasePending = mouseReleased = quit = false;
 			pendingLevel = Application.loaded = -1;
 			Application._platform = RuntimePlatform.LinuxPlayer;
+			SetScreen(1280, 720);
 			AudioListener.volume = 1;
 			Random.rng = new System.Random(1);
 			foreach (List<string> l in new[] { log, errors, sounds, gui }) l.Clear();
