@@ -42,7 +42,7 @@ public class SelLevelButton : MonoBehaviour
 		lockObj = tr.FindChild("Lock").gameObject;
 		unlockObj = tr.FindChild("Unlock").gameObject;
 		
-		int unlockLevelIndex = AttrMgr.instance.GetInt("UnlockedLevelIndex", 1);
+		int unlockLevelIndex = AttrMgr.instance.GetInt("UnlockedLevelIndex", 4);
 		if(unlockLevelIndex - 4 >= levelIndex) 
 			isUnlock = true; 
 		

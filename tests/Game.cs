@@ -12,8 +12,10 @@ static class Game
 {
 	public static string prefsPath = Path.Combine(Path.GetTempPath(), "kiticat-tests.prefs");
 
+	// a new launch of the game: the statics a run leaves behind start again too
 	public static void Reset(bool android = false)
 	{
+		typeof(ButtonAnim).GetField("animIsPlaying", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
 		File.Delete(prefsPath);
 		Host.Reset(prefsPath);
 		foreach (FieldInfo f in typeof(StoreEvents).GetFields(BindingFlags.Static | BindingFlags.NonPublic)) f.SetValue(null, null);
