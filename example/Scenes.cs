@@ -233,7 +233,7 @@ public static class Scenes
 	// a row of Grid tiles, a pit, more tiles with the obstacles; a scroll platform behind the start
 	static void Level(int index)
 	{
-		GameObject gs = Obj("GameScore", null, 0, 50, -10);
+		GameObject gs = Obj("GameScore", null, 0, 50, -10, typeof(GameScore));
 		GameObject cam = Obj("Camera", gs, 0, 0, 0, typeof(Camera));
 		Obj("Fade", gs, 0, 0, 1, typeof(MeshRenderer)).renderer.material.color = new Color(0, 0, 0, 0);
 		GameObject hud = Obj("HUD", gs, 0, 0, 0);
@@ -250,23 +250,23 @@ public static class Scenes
 		resume.GetComponent<PauseButtonCommon>().buttonType = PauseButtonCommon.ButtonTypes.Resume;
 		Button("MenuButton", pause, 0, -0.5f, typeof(PauseButtonCommon));
 		Text("TotalFishes", pause, 0, 1.2f, -0.1f, "").gameObject.AddComponent<PauseTotalFishes>();
+		pause.SetActive(false);
 		Text("Standby", gs, 0, 1, 3, "Get ready");
 		GameObject help = Obj("Help", gs, 0, 10, 2);
 		HelpPage helpCol = Item("Col", help, 0, 0, 0, 8.54f, 4.8f, typeof(HelpPage)).GetComponent<HelpPage>();
 		helpCol.objAcc = Obj("Acc", help, 0, 0, -0.1f, typeof(MeshRenderer));
 		helpCol.objJoy = Obj("Joy", help, 0, 0, -0.1f, typeof(MeshRenderer));
-		gs.AddComponent<GameScore>();
 
 		GameObject marble = Obj("Marble", null, 0, 0.25f, 0, typeof(Rigidbody), typeof(SphereCollider), typeof(TrailRenderer),
 			typeof(AudioSource), typeof(Marble), typeof(Cat), typeof(Dynamic));
 		marble.layer = LayerMask.NameToLayer("Player");
 		marble.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
 		Obj("Spawn", null, 0, 0.3f, 0, typeof(Spawn));
-		float[] rows = { -1, 1, 3, 5, 7, 13, 15, 17 };
+		float[] rows = { 0, 2, 4, 6, 8, 14, 16, 18 };
 		foreach (float z in rows)
-			for (int x = -1; x <= 1; x += 2)
+			for (int x = -2; x <= 2; x += 2)
 				Ground("Grid", x, z);
-		GameObject platform = Ground("ScrollPlatform", 0, -3);
+		GameObject platform = Ground("ScrollPlatform", 0, -2);
 		platform.transform.rotation = Quaternion.Euler(0, 180, 0);
 		platform.AddComponent<ScrollPlatform>();
 		Obj("GameCamera", null, 0, 5, -6, typeof(Camera), typeof(CameraControl));

@@ -16,6 +16,8 @@ static class Game
 	public static void Reset(bool android = false)
 	{
 		typeof(ButtonAnim).GetField("animIsPlaying", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+		typeof(GameScore).GetField("adShowCounter", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0);
+		typeof(GameScore).GetField("isAdMobNextAppLovin", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
 		File.Delete(prefsPath);
 		Host.Reset(prefsPath);
 		foreach (FieldInfo f in typeof(StoreEvents).GetFields(BindingFlags.Static | BindingFlags.NonPublic)) f.SetValue(null, null);

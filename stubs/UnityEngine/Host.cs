@@ -75,10 +75,11 @@ namespace UnityEngine
 			for (int i = 0; i < n && !quit; i++) Frame();
 		}
 
+		// those that are running when the pass begins; one enabled during it waits for the next frame
 		static void Run(string method)
 		{
-			foreach (MonoBehaviour m in behaviours.ToList())
-				if (m.started && m.live) m.Call(method, null, false);
+			foreach (MonoBehaviour m in behaviours.Where(m => m.started && m.live).ToList())
+				if (m.live) m.Call(method, null, false);
 		}
 
 		static void Frame()
@@ -307,6 +308,7 @@ namespace UnityEngine
 			if (text != null) line += " \"" + text.text.Replace("\n", "\\n") + "\"";
 			if (r != null && r.material.mainTexture != null) line += " [" + r.material.mainTexture.name + "]";
 			if (r != null && !r.enabled) line += " (hidden)";
+			if (go.rigidbody != null) line += " at " + go.transform.position;
 			lines.Add(line);
 			foreach (Transform child in go.transform.children.ToList()) Walk(child.gameObject, indent + "  ", lines);
 		}
