@@ -1,5 +1,6 @@
 // The engine's part for KitiCat: each scene's objects, with the names, parents, children, layers and fields that the
 // scripts look up, and the prefabs they create. Art is left out (blank placeholders); no scene file is rebuilt.
+using System.Linq;
 using Soomla.Store.KitiCatSoomla;
 using UnityEngine;
 
@@ -51,11 +52,9 @@ public static class Scenes
 	// something to tap: a box on layer GUI
 	static GameObject Item(string name, GameObject parent, float x, float y, float z, float w, float h, params System.Type[] components)
 	{
-		GameObject go = Obj(name, parent, x, y, z, typeof(MeshRenderer));
+		GameObject go = Obj(name, parent, x, y, z, new[] { typeof(MeshRenderer), typeof(BoxCollider) }.Concat(components).ToArray());
 		go.layer = LayerMask.NameToLayer("GUI");
-		go.AddComponent<BoxCollider>().size = new Vector3(w, h, 0.1f);
-		foreach (System.Type t in components)
-			typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(t).Invoke(go, null);
+		go.GetComponent<BoxCollider>().size = new Vector3(w, h, 0.1f);
 		return go;
 	}
 

@@ -220,7 +220,7 @@ public class LevelTests
 		Assert.True(Game.Shown("Notron"));
 		Assert.True(Game.Shown("RollTrigger/Sign"));
 		Assert.Equal(2, Barrel.instances.Count);
-		Assert.False(Barrel.instances.Any(b => b.rolling));
+		Assert.DoesNotContain(Barrel.instances, b => b.rolling);
 		Assert.False(ScrollPlatform.instances.Single().isTravel);
 		Assert.Equal(-2, Game.Find("ScrollPlatform").transform.position.z, 3);
 	}

@@ -32,8 +32,7 @@ namespace UnityEngine
 		public static Object Instantiate(Object original) { return Host.Clone((GameObject)original, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			GameObject go = Host.Clone((GameObject)original, t => { t.position = position; t.rotation = rotation; });
-			return go;
+			return Host.Clone((GameObject)original, t => { t.position = position; t.rotation = rotation; });
 		}
 		public static void Destroy(Object obj) { Destroy(obj, 0); }
 		public static void Destroy(Object obj, float t) { Host.Destroy(obj, t); }
