@@ -29,10 +29,10 @@ namespace UnityEngine
 				else ignored.Remove(key);
 		}
 
-		static IEnumerable<Collider> Colliders(int layerMask)
+		static IEnumerable<Collider> Colliders(int layerMask, bool triggers = false)
 		{
 			return Host.objects.Where(o => (layerMask & (1 << o.layer)) != 0 && o.activeInHierarchy)
-				.SelectMany(o => o.GetComponents<Collider>()).Where(c => c.solid && !c.isTrigger);
+				.SelectMany(o => o.GetComponents<Collider>()).Where(c => c.solid && c.isTrigger == triggers);
 		}
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
@@ -101,8 +101,7 @@ namespace UnityEngine
 					float into = Vector3.Dot(body.velocity, n);
 					if (into < 0) body.velocity -= n * into;
 				}
-				foreach (Collider trigger in Host.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<Collider>())
-					.Where(c => c.isTrigger && c.solid && c.Overlaps(sphere.worldCenter, r)))
+				foreach (Collider trigger in Colliders(~0, true).Where(c => c.Overlaps(sphere.worldCenter, r)))
 				{
 					now.Add(trigger);
 					if (touching.Contains(trigger)) continue;
