@@ -163,6 +163,18 @@ public class ButtonAnim : MonoBehaviour
 		}
 	}
 	
+	void OnDisable()
+	{
+		if( animSign != 0.0f )
+			animIsPlaying = false;
+	}
+	
+	void OnEnable()
+	{
+		if( animSign != 0.0f )
+			animIsPlaying = true;
+	}
+	
 	void EndAnim()
 	{
 		animIsPlaying = false;

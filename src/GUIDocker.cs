@@ -28,6 +28,7 @@ public class GUIDocker : MonoBehaviour
 	{
 		if( camObj == null ){
 			Debug.Log("Camera not set in object " + transform.parent.gameObject.name);
+			return;
 		}
 		
 		tr = transform;
@@ -70,11 +71,12 @@ public class GUIDocker : MonoBehaviour
 			char[] spliter = {'_'};
 			string[] arr = item.Split(spliter);
 			string objName = arr[0];
-			string docType = arr[1];
+			string docType = arr.Length > 1 ? arr[1] : "";
 			// gui obj
 			Transform guiTr = transform.parent.transform.FindChild(objName);
 			if( guiTr == null ) {
 				Debug.LogException(new System.Exception("The object " + objName + " has not found in gui docker in object " + transform.parent.gameObject.name));
+				continue;
 			}
 			GameObject guiObj = guiTr.gameObject;
 			Transform objTr = guiObj.transform;

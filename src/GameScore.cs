@@ -37,6 +37,7 @@ public class GameScore : MonoBehaviour
     private int checkedCheckpoints;          //체크 포인트에 맞춰서 설정될 체크포인트 사용 수
     private int checkedBrakes;               //체크 포인트에 맞춰서 설정될 브레이크 사용 수
     private bool isChpTouched;               //체크포인트를 터치하여 바닥에 생성하였을 경우 true
+    private bool chpKeyPushed;               //Update에서 받은 스페이스 키 입력 ( 다음 FixedUpdate에서 처리 )
 
     private bool _fallen;                    //사망시 이 변수값이 true 됨 ( 리스폰후 다시 false )
     private Transform tr;                    
@@ -452,6 +453,9 @@ public class GameScore : MonoBehaviour
         brakeText.text = _brakes < 0 ? "0" : _brakes.ToString();
         checkpointText.text = _checkpoints.ToString();
 
+        if (Input.GetKeyDown(KeyCode.Space) && state == States.HUD)
+            chpKeyPushed = true;
+
         if (Input.GetKeyDown(KeyCode.Escape) && !IsFading() && state == States.HUD)
         {
             if (isStandby)
@@ -586,8 +590,9 @@ public class GameScore : MonoBehaviour
         }
         else                         //모바일 이외의 플랫폼은 키보드 스페이스 바로 바닥에 체크포인트 생성
         {
-            if (Input.GetKeyDown(KeyCode.Space) && _allowCheckpoint)
+            if (chpKeyPushed && _allowCheckpoint)
                 CreateCheckpoint();
+            chpKeyPushed = false;
         }
     }
 

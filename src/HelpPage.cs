@@ -56,6 +56,9 @@ public class HelpPage : MonoBehaviour
 				// the -1 keeps IsHiddenComplete() false until the page is hidden.
 				hiddenTimer = -1.0f;
 				allowHideTimer = 1.0f;
+			}else{
+				isHidden = true;
+				tr.localPosition = new Vector3(0.0f, 10.0f, 2.0f);
 			}
 		}
 	}

@@ -15,7 +15,6 @@ static class Game
 	// a new launch of the game: the statics a run leaves behind start again too
 	public static void Reset(bool android = false)
 	{
-		typeof(ButtonAnim).GetField("animIsPlaying", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
 		typeof(GameScore).GetField("adShowCounter", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0);
 		typeof(GameScore).GetField("isAdMobNextAppLovin", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
 		File.Delete(prefsPath);

@@ -159,6 +159,15 @@ public class LevelTests
 		score.checkpoints = 0;
 		Host.Frames(1);
 		Assert.Equal(Color.red, Game.Find("GameScore/HUD/hudCheckpointText").renderer.material.color);
+
+		// one press of Space places it, on a frame with a physics step or without
+		for (int wait = 60; wait < 66; wait++)
+		{
+			Open();
+			Host.Frames(wait);
+			Game.Key(KeyCode.Space, 2);
+			Assert.Equal(2, score.checkpoints);
+		}
 	}
 
 	[Fact]
@@ -311,10 +320,12 @@ public class LevelTests
 		Assert.False(score.isStandby);
 		Game.Reset();
 		PlayerPrefs.SetInt("UnlockedLevelIndex", 6);
+		PlayerPrefs.SetInt("JoystickOn", 1);
 		Game.Load(4);
 		Host.Frames(2);
 		Assert.False(score.isStandby);
 		Assert.Equal(0, PlayerPrefs.GetInt("HelpPageShowed"));
+		Assert.Contains(Host.gui, g => g.Contains("JoystickMode/JoyStickRange"));
 	}
 
 	[Fact]

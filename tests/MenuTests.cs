@@ -106,6 +106,21 @@ public class MenuTests
 		Assert.Equal(0.75f, exit.localScale.x, 2);
 		Game.Tap("MainPage/Shop", 60);
 		Assert.Equal(4.8f, CameraY(), 3);
+
+		// past an item whose object is missing or that names no place, the docker docks the rest
+		GameObject page = new GameObject("Page");
+		GameObject plain = new GameObject("Plain"), box = new GameObject("Box");
+		plain.transform.parent = box.transform.parent = page.transform;
+		box.transform.position = new Vector3(3.2f, -1.8f, 0);
+		GUIDocker docker = new GameObject("Docker").AddComponent<GUIDocker>();
+		docker.transform.parent = page.transform;
+		docker.camObj = Game.Find("Camera");
+		docker.dockItems.AddRange(new[] { "Ghost_LT", "Plain", "Box_RD" });
+		Host.Frames(1);
+		Assert.Single(Host.errors, e => e.Contains("The object Ghost has not found"));
+		Assert.Equal(0.75f, plain.transform.localScale.x, 2);
+		Assert.Equal(Vector3.zero, plain.transform.position);
+		Assert.Equal(2.4f, box.transform.position.x, 2);
 	}
 
 	static void OpenShop(int fishes)

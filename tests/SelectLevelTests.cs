@@ -40,6 +40,14 @@ public class SelectLevelTests
 		Assert.Equal("SelectLevel", Application.loadedLevelName);
 		Game.Key(KeyCode.Escape, 2);
 		Assert.Equal("Menu", Application.loadedLevelName);
+
+		// a scene left while a button's press animation plays leaves the other buttons working
+		Open(20);
+		Host.Tap("Camera/Next");
+		Game.Key(KeyCode.Escape, 2);
+		Assert.Equal("Menu", Application.loadedLevelName);
+		Game.Tap("MainPage/Play");
+		Assert.Equal("SelectLevel", Application.loadedLevelName);
 		Assert.Empty(Host.errors);
 	}
 
