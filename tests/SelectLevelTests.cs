@@ -40,6 +40,7 @@ public class SelectLevelTests
 		Assert.Equal("SelectLevel", Application.loadedLevelName);
 		Game.Key(KeyCode.Escape, 2);
 		Assert.Equal("Menu", Application.loadedLevelName);
+		Assert.Empty(Host.errors);
 
 		// a scene left while a button's press animation plays leaves the other buttons working
 		Open(20);
