@@ -108,7 +108,7 @@ public class CameraMove : MonoBehaviour
 					stage = ThemeLockCol.IsHidden() ? 1 : 0;
 					stage = statHidden ? stage : 0;
 				}else{
-					stage = (PurchaseMsg.instance.IsHidden() && ShopApply.insatnce.IsHidden()) ? 2 : 0;
+					stage = (PurchaseMsg.instance.IsHidden() && ShopApply.instance.IsHidden()) ? 2 : 0;
 				}
 				if( stage > 0 )
 				{

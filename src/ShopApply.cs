@@ -123,7 +123,7 @@ public class ShopApply : MonoBehaviour
 		return isHidden; 
 	}
 	
-	public static ShopApply insatnce
+	public static ShopApply instance
 	{
 		get { return _instance; }
 	}

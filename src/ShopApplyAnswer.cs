@@ -8,12 +8,12 @@ public class ShopApplyAnswer : MonoBehaviour
 	{
 		if(isYes)
 		{
-			ShopApply.insatnce.Hide(true); 	
+			ShopApply.instance.Hide(true); 	
 			AudioPlayer.PlayAudio("upgraded", Vector3.zero, 1.0f);
 		}
 		else
 		{
-			ShopApply.insatnce.Hide(false); 		
+			ShopApply.instance.Hide(false); 		
 		}
 	}
 }

@@ -125,7 +125,7 @@ public class ShopBar : MonoBehaviour
 	private void OnMouseDown_Anim()
 	{
 		if(!IsFull())
-			ShopApply.insatnce.Show(this); 	
+			ShopApply.instance.Show(this); 	
 	}
 	
 	private void SaveBar()

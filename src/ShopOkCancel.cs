@@ -12,7 +12,7 @@ public class ShopOkCancel : MonoBehaviour
 	private void Update()
 	{
 		if(Input.GetKeyDown(KeyCode.Escape)) {
-			ShopApply.insatnce.Hide(false); 
+			ShopApply.instance.Hide(false); 
 			AudioPlayer.PlayAudio("touch_button", Vector3.zero, 1.0f);	
 		}
 	}
@@ -20,7 +20,7 @@ public class ShopOkCancel : MonoBehaviour
 	private void OnMouseDown()
 	{
 		if(cancel) {
-			ShopApply.insatnce.Hide(false);
+			ShopApply.instance.Hide(false);
 			AudioPlayer.PlayAudio("touch_button", Vector3.zero, 1.0f);	
 		}
 	}
