@@ -543,13 +543,13 @@ public class GameScore : MonoBehaviour
     /// </summary>
     private void FixedUpdate()
     {
-        TochAndKey();
+        TouchAndKey();
     }
 
     /// <summary>
     /// 터치 및 키 입력 관리
     /// </summary>
-    private void TochAndKey()
+    private void TouchAndKey()
     {
         isChpTouched = false;
 
@@ -652,7 +652,7 @@ public class GameScore : MonoBehaviour
         GameObject spawner = GameObject.Find("Spawn");  //리스폰 객체 찾기
         Transform spawnerTr = spawner.transform;        //리스폰 객체 Transform 얻기
 
-        spawnerTr.position = _currentCheckpoint.transform.position + new Vector3(0, showFishBackTime, 0);    //리스폰 객체의 포지션 설정 ( 체크포인트 위쪽 )
+        spawnerTr.position = _currentCheckpoint.transform.position + new Vector3(0, 0.4f, 0);    //리스폰 객체의 포지션 설정 ( 체크포인트 위쪽 )
         Vector3 marbleVelocity = marble.cat.getMarbleVel();     //고양이 이동및 속도 받아오기
         marbleVelocity.y = 0;
         marbleVelocity.Normalize();
