@@ -4,15 +4,15 @@ public static class Behv
 {
 	public static MonoBehaviour GetBehv(string behaviorName, GameObject gameObject)
 	{
-		MonoBehaviour[] potens = gameObject.GetComponents<MonoBehaviour>();
-		MonoBehaviour pot = null;
-		foreach(var pote in potens)
+		MonoBehaviour[] behaviours = gameObject.GetComponents<MonoBehaviour>();
+		MonoBehaviour found = null;
+		foreach(var behaviour in behaviours)
 		{
-			if (pote.GetType().Name == behaviorName) {
-				pot = pote;
+			if (behaviour.GetType().Name == behaviorName) {
+				found = behaviour;
 				break;
 			}
 		}
-		return pot;
+		return found;
 	}
 }

@@ -6,7 +6,7 @@ public class DialogueAnimMgr : MonoBehaviour
 	Quaternion initRot;
 	bool trRestored;
 	Transform tr;
-	AudioSource ad;
+	AudioSource audioSource;
 	
 	public bool isExitButton;
 	
@@ -17,7 +17,7 @@ public class DialogueAnimMgr : MonoBehaviour
 		tr = transform;
 		anim = gameObject.GetComponent<Animator>();
 		initRot = tr.rotation;
-		ad = audio;
+		audioSource = audio;
 		if( mainObj == null ) mainObj = gameObject;
 		mainObj.SetActive(false);
 	}
@@ -27,8 +27,8 @@ public class DialogueAnimMgr : MonoBehaviour
 		if( anim != null ){
 			anim.enabled = true;
 		}
-		if( ad != null ){
-		    ad.Play();
+		if( audioSource != null ){
+		    audioSource.Play();
 		}
 	}
 	

@@ -24,7 +24,7 @@ public class GuiAnim : MonoBehaviour
 	int sheetCounter;
 	
 	// sheet play once
-	bool playeOnce;
+	bool playOnce;
 	
 	public float moveAnimDist = 4.0f;
 	public int moveSigner = 1;
@@ -84,10 +84,10 @@ public class GuiAnim : MonoBehaviour
 					}
 					offset.x += frameSize;
 					sheetMat.mainTextureOffset = offset;
-					if( sheetCounter == 0 && playeOnce )
+					if( sheetCounter == 0 && playOnce )
 					{
 						isAnimEnable = false;
-						playeOnce = false;
+						playOnce = false;
 					}
 					// bubble for sheet
 					if( bubble != null )

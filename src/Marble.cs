@@ -634,9 +634,9 @@ public class Marble : MonoBehaviour
 			return;
 		}
 		const float Radius = takeItemRadius;
-		int colllectItemLayerMask = LayerMaskUtil.GetLayerMask("PickupItem");
+		int collectItemLayerMask = LayerMaskUtil.GetLayerMask("PickupItem");
 		
-		Collider[] cols = Physics.OverlapSphere(_tr.position + new Vector3(0, 0.5f, 0), Radius, colllectItemLayerMask);
+		Collider[] cols = Physics.OverlapSphere(_tr.position + new Vector3(0, 0.5f, 0), Radius, collectItemLayerMask);
 		foreach (Collider hitCol in cols) {
 			hitCol.SendMessage("Take", SendMessageOptions.DontRequireReceiver);
 		}

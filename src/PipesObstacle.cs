@@ -10,8 +10,8 @@ public class PipesObstacle : MonoBehaviour
 	{
 		tr = transform;
 		GameObject obj = gameObject;
-		string resourseDir = "PrefabTypes/";
-		GameObject prefab = Resources.Load(resourseDir + obj.name) as GameObject;
+		string resourceDir = "PrefabTypes/";
+		GameObject prefab = Resources.Load(resourceDir + obj.name) as GameObject;
 		chpInfo = new CheckpointInfo(prefab, tr.position, tr.rotation, obj.name);
 	}
 	

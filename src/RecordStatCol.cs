@@ -82,7 +82,7 @@ public class RecordStatCol : MonoBehaviour
 		{
 			string timePassedStr       = string.Empty; 
 			string fallDownStr         = "You Must Compelete the Level to Rate";
-			string missedFisheStr      = string.Empty; 
+			string missedFishStr       = string.Empty; 
 			
 			string levelStr = selButtonIndex.ToString();	 
 						
@@ -106,12 +106,12 @@ public class RecordStatCol : MonoBehaviour
 				
 				timePassedStr  = "Time Passed :   " + minStr + " : " + secStr; 
 				fallDownStr    = "Fall Downs :   " + fallStat.ToString(); 
-				missedFisheStr = "Missed Fishes :   " + fishStat.ToString(); 
+				missedFishStr = "Missed Fishes :   " + fishStat.ToString(); 
 			}
 		
 			statTimeText.text = timePassedStr; 
 			statFallText.text = fallDownStr; 
-			statFishText.text = missedFisheStr; 
+			statFishText.text = missedFishStr; 
 		}				
 	}
 	

@@ -50,7 +50,7 @@ public class ShopApply : MonoBehaviour
 	"Width upgrading Brake Strength item you\n power your brake. So you have more\n powerfull brake and control over the\n ball."	
 	};
 	
-	private string[] shopWeighthInfos = new string[]{string.Empty,
+	private string[] shopWeightInfos = new string[]{string.Empty,
 	"Power item maximizes your ball power to smash\n the wood box an urn on your way.",  
 	"Power item maximizes your ball power to smash\n the wood box an urn on your way.", 	
 	"Power item maximizes your ball power to smash\n the wood box an urn on your way.", 
@@ -102,7 +102,7 @@ public class ShopApply : MonoBehaviour
 		
 		if(shopBarName.Contains("Weight")) 
 		{
-            info = shopWeighthInfos; 
+            info = shopWeightInfos; 
 		    cost = shopBar.WeightCosts; 
 		}
 		
