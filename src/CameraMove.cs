@@ -59,7 +59,7 @@ public class CameraMove : MonoBehaviour
 		
 		offsetDistAdapted = offsetDist * coef;
 		
-		float poseOffset = (offsetDist - offsetDistAdapted) * 1.0f;
+		float poseOffset = offsetDist - offsetDistAdapted;
 		if( poseOffset != 0.0f )
 		{
 			GameObject dockObj = GameObject.Find("DockPoser");

@@ -73,7 +73,7 @@ public class GUIDocker : MonoBehaviour
 			string objName = arr[0];
 			string docType = arr.Length > 1 ? arr[1] : "";
 			// gui obj
-			Transform guiTr = transform.parent.transform.FindChild(objName);
+			Transform guiTr = transform.parent.FindChild(objName);
 			if( guiTr == null ) {
 				Debug.LogException(new System.Exception("The object " + objName + " has not found in gui docker in object " + transform.parent.gameObject.name));
 				continue;

@@ -262,8 +262,6 @@ public class Marble : MonoBehaviour
 	{
 		_groundObject = null;
 		
-		SphereCollider col = sphereCollider;
-		
 		Ray ray = new Ray(_tr.position, Vector3.down);
 		RaycastHit hit;
 		
@@ -278,7 +276,7 @@ public class Marble : MonoBehaviour
 			_groundObject = hit.collider.gameObject;
 			_groundNormal = hit.normal;
 			_groundPosition = hit.point;
-			return (hit.distance <= (col.radius * _tr.localScale.x + margin));
+			return (hit.distance <= (sphereCollider.radius * _tr.localScale.x + margin));
 		}
 		return false;
 	}
@@ -549,8 +547,7 @@ public class Marble : MonoBehaviour
 		if (addForceCounter !=  0) {
 			addForceCounter -= 1;
 			if (addForceCounter == 0) {
-				Vector3 velocity = impulseVector;
-				_rBody.AddForce(velocity, ForceMode.Impulse);
+				_rBody.AddForce(impulseVector, ForceMode.Impulse);
 			}
 		}
 	}
@@ -633,10 +630,9 @@ public class Marble : MonoBehaviour
 		if (_tr == null) {
 			return;
 		}
-		const float Radius = takeItemRadius;
 		int collectItemLayerMask = LayerMaskUtil.GetLayerMask("PickupItem");
 		
-		Collider[] cols = Physics.OverlapSphere(_tr.position + new Vector3(0, 0.5f, 0), Radius, collectItemLayerMask);
+		Collider[] cols = Physics.OverlapSphere(_tr.position + new Vector3(0, 0.5f, 0), takeItemRadius, collectItemLayerMask);
 		foreach (Collider hitCol in cols) {
 			hitCol.SendMessage("Take", SendMessageOptions.DontRequireReceiver);
 		}

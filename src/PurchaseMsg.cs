@@ -42,7 +42,7 @@ public class PurchaseMsg : MonoBehaviour
 		gameObj.SetActive(true);  
 		isHidden = false;
 			
-		if(!string.IsNullOrEmpty((msg)))
+		if(!string.IsNullOrEmpty(msg))
 			textMesh.text = msg; 
 	}
 	

@@ -96,9 +96,8 @@ public class RecordStatCol : MonoBehaviour
 				int fallStat = AttrMgr.instance.GetInt(fallKeyName); 
 				int fishStat = AttrMgr.instance.GetInt(fishKeyName); 
 				
-				int time    = timeStat;
-				int minutes = time / 60; 
-				int seconds = time % 60; 
+				int minutes = timeStat / 60; 
+				int seconds = timeStat % 60; 
 				string minStr = minutes.ToString(); 
 				string secStr = seconds.ToString(); 
 				if(minStr.Length == 1) minStr = "0" + minStr; 

@@ -69,7 +69,6 @@ public class ShopApply : MonoBehaviour
 	
 	private void SetShopInfoText()
 	{	
-		ShopBar shopBar = _shopBar; 		
 		string shopBarName = shopBar.gameObject.name; 	
 		TextMesh infoTextMesh = tr.FindChild("Info/InfoText").gameObject.GetComponent<TextMesh>();
 		TextMesh priceTextMesh = tr.FindChild("Info/CostText").gameObject.GetComponent<TextMesh>();

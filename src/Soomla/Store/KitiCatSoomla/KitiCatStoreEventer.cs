@@ -83,7 +83,7 @@ namespace Soomla.Store.KitiCatSoomla
 		}
 		
 		private void onMarketPurchase(PurchasableVirtualItem pvi, string arg2, string arg3) {
-			Debug.Log (System.DateTime.Now.ToShortDateString().ToString() + System.DateTime.Now.ToShortTimeString().ToString() + "SOOMLA/UNITY onMarketPurchase");
+			Debug.Log (System.DateTime.Now.ToShortDateString() + System.DateTime.Now.ToShortTimeString() + "SOOMLA/UNITY onMarketPurchase");
 			
 			int purchaseAmount = 0;
 			switch (pvi.Name)
@@ -111,7 +111,7 @@ namespace Soomla.Store.KitiCatSoomla
 		}		
 		
 		private void onMarketPurchaseCanceled(PurchasableVirtualItem pvi) {
-			Debug.Log (System.DateTime.Now.ToShortDateString().ToString() + System.DateTime.Now.ToShortTimeString().ToString() + "SOOMLA/UNITY onMarketPurchaseCanceled");
+			Debug.Log (System.DateTime.Now.ToShortDateString() + System.DateTime.Now.ToShortTimeString() + "SOOMLA/UNITY onMarketPurchaseCanceled");
 			if (IabMsgs.instance != null)
 			{
 				IabMsgs.instance.ShowMessage(pvi.Name + " cancelled.", 6);
@@ -119,7 +119,7 @@ namespace Soomla.Store.KitiCatSoomla
 		}
 
 		private void onMarketRefund(PurchasableVirtualItem pvi) {
-			Debug.Log (System.DateTime.Now.ToShortDateString().ToString() + System.DateTime.Now.ToShortTimeString().ToString() + "SOOMLA/UNITY onMarketRefund");
+			Debug.Log (System.DateTime.Now.ToShortDateString() + System.DateTime.Now.ToShortTimeString() + "SOOMLA/UNITY onMarketRefund");
 			if (IabMsgs.instance != null)
 			{
 				IabMsgs.instance.ShowMessage(pvi.Name + " refunded.", 6);
