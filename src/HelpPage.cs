@@ -40,8 +40,8 @@ public class HelpPage : MonoBehaviour
 	{
 		// if the player has played till level 6
 		// then help page wouldn't be showed anymore.
-		int showTimer = AttrMgr.instance.GetInt("HelpPageShowed");
-		if( showTimer >= showTime )
+		int showCount = AttrMgr.instance.GetInt("HelpPageShowed");
+		if( showCount >= showTime )
 		{
 			// this is not for being showed again!
 			isHidden = true;
@@ -124,9 +124,9 @@ public class HelpPage : MonoBehaviour
 		}else{
 			// only set position as animation gameobject is disabled right away!
 			tr.localPosition = new Vector3(0.0f, 10.0f, 2.0f);
-			int showTimer = AttrMgr.instance.GetInt("HelpPageShowed");
-			showTimer++;
-			AttrMgr.instance.SetInt("HelpPageShowed", showTimer);
+			int showCount = AttrMgr.instance.GetInt("HelpPageShowed");
+			showCount++;
+			AttrMgr.instance.SetInt("HelpPageShowed", showCount);
 			AttrMgr.instance.Save();
 		}
 		AudioPlayer.PlayAudio( "touch_button" );

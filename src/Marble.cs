@@ -470,11 +470,11 @@ public class Marble : MonoBehaviour
 				}
 			}
 			else {
-				Vector3 accell = Input.acceleration + new Vector3(0, 0, 1.0f);
+				Vector3 accel = Input.acceleration + new Vector3(0, 0, 1.0f);
 
-				accell *= attrAccel;
-				dir.z = accell.y;
-				dir.x = accell.x;
+				accel *= attrAccel;
+				dir.z = accel.y;
+				dir.x = accel.x;
 			}
 		}
 		else {
