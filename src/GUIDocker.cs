@@ -68,8 +68,8 @@ public class GUIDocker : MonoBehaviour
 		foreach (string item in dockItems) {
 			if( string.IsNullOrEmpty(item) ) continue;
 			// item[0] : the name of gui obj
-			char[] spliter = {'_'};
-			string[] arr = item.Split(spliter);
+			char[] splitter = {'_'};
+			string[] arr = item.Split(splitter);
 			string objName = arr[0];
 			string docType = arr.Length > 1 ? arr[1] : "";
 			// gui obj
