@@ -41,25 +41,19 @@ public class HelpPage : MonoBehaviour
 		// if the player has played till level 6
 		// then help page wouldn't be showed anymore.
 		int showCount = AttrMgr.instance.GetInt("HelpPageShowed");
-		if( showCount >= showTime )
+		if( showCount >= showTime || AttrMgr.instance.GetInt("UnlockedLevelIndex") >= 6 )
 		{
 			// this is not for being showed again!
 			isHidden = true;
 			tr.localPosition = new Vector3(0.0f, 10.0f, 2.0f);
 		}else{
-			if( AttrMgr.instance.GetInt("UnlockedLevelIndex") < 6 )
-			{
-				isHidden = false;
-				tr.localPosition = new Vector3(0.0f, 0.0f, 2.0f); 
-				ShowJoyOrAccel();
-				// so that the Esc is acceptable.
-				// the -1 keeps IsHiddenComplete() false until the page is hidden.
-				hiddenTimer = -1.0f;
-				allowHideTimer = 1.0f;
-			}else{
-				isHidden = true;
-				tr.localPosition = new Vector3(0.0f, 10.0f, 2.0f);
-			}
+			isHidden = false;
+			tr.localPosition = new Vector3(0.0f, 0.0f, 2.0f); 
+			ShowJoyOrAccel();
+			// so that the Esc is acceptable.
+			// the -1 keeps IsHiddenComplete() false until the page is hidden.
+			hiddenTimer = -1.0f;
+			allowHideTimer = 1.0f;
 		}
 	}
 	
